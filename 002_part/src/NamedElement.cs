@@ -30,7 +30,7 @@ public abstract class NamedElement : INode, IEditable
         this.path = path;
         // The store key is this node's path extended by one segment, so every node has its own
         // stored name. ChangeDisplayName writes back under the same key.
-        displayName = store.__n32deca6b63a22d6d5a00d40b(new NodePath(Path(), new string[] { Messages.aci(-2141777510) }).ToString(), baseName);
+        displayName = store.GetValue(new NodePath(Path(), new string[] { Messages.aci(-2141777510) }).ToString(), baseName);
     }
 
     public abstract NodeKind Kind();
@@ -51,7 +51,7 @@ public abstract class NamedElement : INode, IEditable
     {
         // A null or empty name reverts to baseName, and the reverted value is what gets stored.
         displayName = !string.IsNullOrEmpty(name) ? name : baseName;
-        store.__n171534476a130779e8533856(new NodePath(Path(), new string[] { Messages.aci(-2141777510) }).ToString(), displayName);
+        store.SetValue(new NodePath(Path(), new string[] { Messages.aci(-2141777510) }).ToString(), displayName);
     }
 
     public virtual INode? GetParent()
@@ -83,7 +83,7 @@ public abstract class NamedElement : INode, IEditable
         {
             throw new ArgumentNullException(Messages.aci(-2141777535));
         }
-        visitor.__n49aa814731485dff520c52fd((INode)this);
+        visitor.Visit((INode)this);
     }
 
     public virtual void AcceptChildren(INodeVisitor visitor)

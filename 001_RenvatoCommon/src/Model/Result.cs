@@ -120,10 +120,10 @@ namespace Renvato.Common.Model
         public string HTML()
         {
             var template = Strings.ShareTemplate;
-            // These ClassCode values match the tags SystemModel gives the CPU and GPU parts.
+            // These Type values match the tags SystemModel gives the CPU and GPU parts.
             // ToArray()[0] throws if either part is absent.
-            var cpuParts = System.Parts.Where(p => p.ClassCode == "5q4p-zxx");
-            var gpuParts = System.Parts.Where(p => p.ClassCode == "23tk-zzz");
+            var cpuParts = System.Parts.Where(p => p.Type == "5q4p-zxx");
+            var gpuParts = System.Parts.Where(p => p.Type == "23tk-zzz");
             var customNameString = string.IsNullOrEmpty(CustomName) ? string.Empty : Const.ProductSeparator + CustomName + Const.SecondTitle;
             // Argument order must match placeholders {0} to {19} in Strings.ShareTemplate. The
             // custom name is {19}.

@@ -42,7 +42,7 @@ namespace Renvato.Common.Tests.CpuTests
             if (BinaryUtil.Verify(SystemInfo.AppPath + Const.App_float))
             {
                 return await TestHelper.RunCommandWithTimeout(SystemInfo.AppPath + Const.App_float,
-                        "--testGuid " + testGuid + " --cores " + threadCount, timeout, testGuid, "Hash")
+                        "--testGuid " + testGuid + " --cores " + threadCount, timeout, testGuid, "Float")
                     .ConfigureAwait(true);
             }
             throw new Exception(Strings.ResourceManager.GetString("Wrong App Hash", CultureInfo.InvariantCulture));

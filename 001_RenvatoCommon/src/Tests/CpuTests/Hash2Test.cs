@@ -36,10 +36,10 @@ namespace Renvato.Common.Tests.CpuTests
         /// </summary>
         public async Task<TestReturn> Run()
         {
-            if (BinaryUtil.Verify(SystemInfo.AppPath + Const.App_float))
+            if (BinaryUtil.Verify(SystemInfo.AppPath + Const.App_hash2))
             {
-                return await TestHelper.RunCommandWithTimeout(SystemInfo.AppPath + Const.App_float,
-                        "--testGuid " + testGuid + " --cores " + SystemInfo.CpuProcessorCount, timeout, testGuid, "Hash")
+                return await TestHelper.RunCommandWithTimeout(SystemInfo.AppPath + Const.App_hash2,
+                        "--testGuid " + testGuid + " --cores " + SystemInfo.CpuProcessorCount, timeout, testGuid, "Hash2")
                     .ConfigureAwait(true);
             }
             throw new Exception(Strings.ResourceManager.GetString("Wrong App Hash", CultureInfo.InvariantCulture));

@@ -35,9 +35,9 @@ namespace Renvato.Common.Tests.CpuTests
         /// </summary>
         public async Task<TestReturn> Run()
         {
-            if (BinaryUtil.Verify(SystemInfo.AppPath + Const.App_float))
+            if (BinaryUtil.Verify(SystemInfo.AppPath + Const.App_hash))
             {
-                return await TestHelper.RunCommandWithTimeout(SystemInfo.AppPath + Const.App_float,
+                return await TestHelper.RunCommandWithTimeout(SystemInfo.AppPath + Const.App_hash,
                         "--testGuid " + testGuid + " --cores " + SystemInfo.CpuProcessorCount, timeout, testGuid, "Hash")
                     .ConfigureAwait(true);
             }

@@ -39,10 +39,10 @@ namespace Renvato.Common.Tests.CpuTests
         {
             // The same path is verified and then run, so a change to one must be made to the
             // other.
-            if (BinaryUtil.Verify(SystemInfo.AppPath + Const.App_float))
+            if (BinaryUtil.Verify(SystemInfo.AppPath + Const.App_int))
             {
-                return await TestHelper.RunCommandWithTimeout(SystemInfo.AppPath + Const.App_float,
-                        "--testGuid " + testGuid + " --cores " + threadCount, timeout, testGuid, "Hash")
+                return await TestHelper.RunCommandWithTimeout(SystemInfo.AppPath + Const.App_int,
+                        "--testGuid " + testGuid + " --cores " + threadCount, timeout, testGuid, "Int")
                     .ConfigureAwait(true);
             }
             throw new Exception(Strings.ResourceManager.GetString("Wrong App Hash", CultureInfo.InvariantCulture));
