@@ -21,7 +21,7 @@ namespace Renvato.Common.Model
             if (local)
             {
                 var parts = new List<Part>();
-                // Result.HTML looks up the CPU part by this ClassCode, so both must change
+                // Result.HTML looks up the CPU part by this Type, so both must change
                 // together.
                 var cpu = new Part(SystemInfo.CpuName, "5q4p-zxx", string.Empty, string.Empty);
                 parts.Add(cpu);
@@ -38,7 +38,7 @@ namespace Renvato.Common.Model
                     parts.Add(disk);
                 }
                 Part gpu;
-                // Result.HTML looks up the GPU part by this ClassCode.
+                // Result.HTML looks up the GPU part by this Type.
                 gpu = new Part(SystemInfo.GpuString, "23tk-zzz", string.Empty, string.Empty);
                 parts.Add(gpu);
                 Parts = parts;
