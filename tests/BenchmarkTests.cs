@@ -26,7 +26,7 @@ public class BenchmarkTests
     [Fact]
     public async Task Disk_benchmark_writes_and_reads_in_the_given_folder()
     {
-        var folder = Directory.CreateTempSubdirectory().FullName;
+        var folder = Directory.CreateTempSubdirectory("with space ").FullName;
         var test = new ReadWriteTest(testGuid, folder);
 
         var testReturn = await test.Run();

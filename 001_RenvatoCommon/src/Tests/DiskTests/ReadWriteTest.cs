@@ -63,7 +63,7 @@ namespace Renvato.Common.Tests.DiskTests
             if (BinaryUtil.Verify(SystemInfo.AppPath + Const.App_disk_rw))
             {
                 return await TestHelper.RunCommandWithTimeout(SystemInfo.AppPath + Const.App_disk_rw,
-                        "--testGuid " + testGuid + " --testpath " + testPath, timeout, testGuid, "ReadWrite")
+                        "--testGuid " + testGuid + " --testpath \"" + testPath + "\"", timeout, testGuid, "ReadWrite")
                     .ConfigureAwait(true);
             }
             throw new Exception(Strings.ResourceManager.GetString("Wrong App Hash", CultureInfo.InvariantCulture));
