@@ -83,9 +83,8 @@ namespace Renvato.Common.Model {
 						return "Error";
 					}
 				} catch (HttpRequestException) {
-					// Every HttpRequestException, not only an unknown email, is reported as
-					// EmailNotFound.
-					return "EmailNotFound";
+					// A network or DNS failure says nothing of the email: it gives Error.
+					return "Error";
 				} catch {
 					return "Error";
 				}
