@@ -1,10 +1,10 @@
 /// <summary>
-/// A processor group and an affinity mask within it. lk, with no processor in its mask, is no
-/// value.
+/// A processor group and an affinity mask within it. None, with no processor in its mask, is
+/// no value.
 /// </summary>
 public readonly struct LimitValue
 {
-    public static readonly LimitValue lk = default;
+    public static readonly LimitValue None = default;
 
     private readonly ushort group;
 
@@ -16,12 +16,12 @@ public readonly struct LimitValue
         this.mask = mask;
     }
 
-    public ushort ln()
+    public ushort Group()
     {
         return group;
     }
 
-    public ulong lo()
+    public ulong Mask()
     {
         return mask;
     }

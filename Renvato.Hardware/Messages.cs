@@ -6,7 +6,7 @@ using System.Globalization;
 /// </summary>
 internal static class Messages
 {
-    public static string aci(int id)
+    public static string Get(int id)
     {
         return id.ToString(CultureInfo.InvariantCulture);
     }

@@ -30,7 +30,7 @@ public abstract class NamedElement : INode, IEditable
         this.path = path;
         // The store key is this node's path extended by one segment, so every node has its own
         // stored name. ChangeDisplayName writes back under the same key.
-        displayName = store.GetValue(new NodePath(Path(), new string[] { Messages.aci(-2141777510) }).ToString(), baseName);
+        displayName = store.GetValue(new NodePath(Path(), new string[] { Messages.Get(-2141777510) }).ToString(), baseName);
     }
 
     public abstract NodeKind Kind();
@@ -51,7 +51,7 @@ public abstract class NamedElement : INode, IEditable
     {
         // A null or empty name reverts to baseName, and the reverted value is what gets stored.
         displayName = !string.IsNullOrEmpty(name) ? name : baseName;
-        store.SetValue(new NodePath(Path(), new string[] { Messages.aci(-2141777510) }).ToString(), displayName);
+        store.SetValue(new NodePath(Path(), new string[] { Messages.Get(-2141777510) }).ToString(), displayName);
     }
 
     public virtual INode? GetParent()
@@ -81,7 +81,7 @@ public abstract class NamedElement : INode, IEditable
     {
         if (visitor == null)
         {
-            throw new ArgumentNullException(Messages.aci(-2141777535));
+            throw new ArgumentNullException(Messages.Get(-2141777535));
         }
         visitor.Visit((INode)this);
     }

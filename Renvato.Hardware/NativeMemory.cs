@@ -2,33 +2,33 @@ using System;
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// kernel32's processor-group calls, under the names SizeLimits uses.
+/// kernel32's processor-group calls that SizeLimits uses.
 /// </summary>
 internal static class NativeMemory
 {
     /// <summary>
-    /// GROUP_AFFINITY: sr is the mask, ss the group.
+    /// Laid out as GROUP_AFFINITY.
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
     internal struct ProbeRequest
     {
-        public UIntPtr sr;
-        public ushort ss;
+        public UIntPtr Mask;
+        public ushort Group;
         public ushort reserved0;
         public ushort reserved1;
         public ushort reserved2;
     }
 
-    [DllImport("kernel32", EntryPoint = "GetActiveProcessorGroupCount")]
-    internal static extern ushort nu();
+    [DllImport("kernel32")]
+    internal static extern ushort GetActiveProcessorGroupCount();
 
-    [DllImport("kernel32", EntryPoint = "GetCurrentThread")]
-    internal static extern IntPtr nt();
+    [DllImport("kernel32")]
+    internal static extern IntPtr GetCurrentThread();
 
-    [DllImport("kernel32", EntryPoint = "SetThreadGroupAffinity", SetLastError = true)]
+    [DllImport("kernel32", SetLastError = true)]
     [return: MarshalAs(UnmanagedType.Bool)]
-    internal static extern bool nt(IntPtr thread, ref ProbeRequest groupAffinity, out ProbeRequest previousGroupAffinity);
+    internal static extern bool SetThreadGroupAffinity(IntPtr thread, ref ProbeRequest groupAffinity, out ProbeRequest previousGroupAffinity);
 
-    [DllImport("kernel32", EntryPoint = "SetThreadAffinityMask", SetLastError = true)]
-    internal static extern UIntPtr nt(IntPtr thread, UIntPtr affinityMask);
+    [DllImport("kernel32", SetLastError = true)]
+    internal static extern UIntPtr SetThreadAffinityMask(IntPtr thread, UIntPtr affinityMask);
 }

@@ -9,7 +9,7 @@ internal static class SizeLimits
     /// </summary>
     static SizeLimits()
     {
-        limit = NativeMemory.nu();
+        limit = NativeMemory.GetActiveProcessorGroupCount();
         if (GetLimit() < 1)
         {
             limit = 1;
@@ -22,19 +22,19 @@ internal static class SizeLimits
     }
 
     /// <summary>
-    /// A value is acceptable only if it normalizes to something other than lk, and that result
-    /// normalizes again without throwing. Any exception gives false.
+    /// A value is acceptable only if setting it returns a previous value other than None, and
+    /// setting that previous value back does not throw. Any exception gives false.
     /// </summary>
     public static bool IsAcceptable(LimitValue value)
     {
         try
         {
-            LimitValue normalized = Normalize(value);
-            if (normalized == LimitValue.lk)
+            LimitValue previous = Set(value);
+            if (previous == LimitValue.None)
             {
                 return false;
             }
-            Normalize(normalized);
+            Set(previous);
             return true;
         }
         catch
@@ -43,39 +43,39 @@ internal static class SizeLimits
         }
     }
 
-    public static LimitValue Normalize(LimitValue value)
+    public static LimitValue Set(LimitValue value)
     {
-        if (value == LimitValue.lk)
+        if (value == LimitValue.None)
         {
-            return LimitValue.lk;
+            return LimitValue.None;
         }
-        UIntPtr size;
+        UIntPtr mask;
         try
         {
             // A value that does not fit UIntPtr throws OverflowException, which is rethrown as
             // ArgumentOutOfRangeException.
-            size = (UIntPtr)value.lo();
+            mask = (UIntPtr)value.Mask();
         }
         catch (OverflowException)
         {
-            throw new ArgumentOutOfRangeException(Messages.aci(-2141770108));
+            throw new ArgumentOutOfRangeException(Messages.Get(-2141770108));
         }
-        NativeMemory.ProbeRequest request = new NativeMemory.ProbeRequest { ss = value.ln(), sr = size };
-        IntPtr handle = NativeMemory.nt();
+        NativeMemory.ProbeRequest request = new NativeMemory.ProbeRequest { Group = value.Group(), Mask = mask };
+        IntPtr handle = NativeMemory.GetCurrentThread();
         try
         {
             NativeMemory.ProbeRequest response;
-            return (NativeMemory.nt(handle, ref request, out response) ? new LimitValue(response.ss, (ulong)response.sr) : LimitValue.lk);
+            return (NativeMemory.SetThreadGroupAffinity(handle, ref request, out response) ? new LimitValue(response.Group, (ulong)response.Mask) : LimitValue.None);
         }
         catch (EntryPointNotFoundException)
         {
-            // Without the entry point, only values whose ln() is not positive can be handled. The
-            // result then carries 0 in that place.
-            if (value.ln() > 0)
+            // Without the entry point, only values whose Group() is not positive can be handled.
+            // The result then carries 0 in that place.
+            if (value.Group() > 0)
             {
-                throw new ArgumentOutOfRangeException(Messages.aci(-2141770101));
+                throw new ArgumentOutOfRangeException(Messages.Get(-2141770101));
             }
-            ulong fallback = (ulong)(UIntPtr)NativeMemory.nt(handle, size);
+            ulong fallback = (ulong)NativeMemory.SetThreadAffinityMask(handle, mask);
             return new LimitValue(0L, fallback);
         }
     }
