@@ -44,9 +44,9 @@ public class ResultTests
         // The checksum covers everything set before it; a changed result gives another one.
         var checksum = result.Checksum;
         result.Checksum = null;
-        Assert.Equal(checksum, "M27(IV2UHc".JA("JTSh2JTSTieH23t3R2..", result));
+        Assert.Equal(checksum, "M27(IV2UHc".HmacSha256("JTSh2JTSTieH23t3R2..", result));
         result.Score.IntResult++;
-        Assert.NotEqual(checksum, "M27(IV2UHc".JA("JTSh2JTSTieH23t3R2..", result));
+        Assert.NotEqual(checksum, "M27(IV2UHc".HmacSha256("JTSh2JTSTieH23t3R2..", result));
     }
 
     [Fact]

@@ -143,7 +143,7 @@ namespace Renvato.Common.Model
         /// </summary>
         private new string ToString()
         {
-            return "M27(IV2UHc".JA("JTSh2JTSTieH23t3R2..", this).ToString();
+            return "M27(IV2UHc".HmacSha256("JTSh2JTSTieH23t3R2..", this);
         }
     }
 }

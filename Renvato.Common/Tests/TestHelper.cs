@@ -21,7 +21,7 @@ namespace Renvato.Common.Tests
         /// <summary>
         ///     HMAC-SHA256 of the object's JSON, keyed with the two strings, as hex.
         /// </summary>
-        public static string JA(this string key, string key2, object value)
+        public static string HmacSha256(this string key, string key2, object value)
         {
             using (var hmac = new HMACSHA256(Encoding.UTF8.GetBytes(key + key2)))
             {
