@@ -83,7 +83,7 @@ public abstract class NamedElement : INode, IEditable
         {
             throw new ArgumentNullException(Messages.Get(-2141777535));
         }
-        visitor.Visit((INode)this);
+        visitor.Visit(this);
     }
 
     public virtual void AcceptChildren(INodeVisitor visitor)

@@ -37,9 +37,8 @@ namespace Renvato.Common.Model
                     var disk = new Part(SystemInfo.DiskModel, "ReadWrite", diskType, string.Empty);
                     parts.Add(disk);
                 }
-                Part gpu;
                 // Result.HTML looks up the GPU part by this Type.
-                gpu = new Part(SystemInfo.GpuString, "23tk-zzz", string.Empty, string.Empty);
+                var gpu = new Part(SystemInfo.GpuString, "23tk-zzz", string.Empty, string.Empty);
                 parts.Add(gpu);
                 Parts = parts;
                 Os = SystemInfo.Os;
